@@ -1,0 +1,130 @@
+using System;
+
+namespace QBSearchUI
+{
+    /// <summary>
+    /// Reads liability adjustment columns from SearchData by position. Each accessor returns empty
+    /// when the row is too short to contain its column.
+    /// </summary>
+    public class LiabilityAdjustment : SearchDataItem
+    {
+        /// <summary>
+        /// PAYROLL_DATE at 4 shifts the later columns up by one compared with YTDAdjustment:
+        /// EMPLOYEE_NAME is 5, CLASS_NAME 6, EMPLOYEE_ID 7, IS_SOURCE 8. Keep these in step with
+        /// the row layout.
+        /// </summary>
+        private enum Fields
+        {
+            DOC_NUM = 1,
+            MEMO,
+            AMOUNT,
+            PAYROLL_DATE,
+            EMPLOYEE_NAME,
+            CLASS_NAME,
+            EMPLOYEE_ID,
+            IS_SOURCE = 8
+        }
+
+        public LiabilityAdjustment(int id, EntityTypes type, DateTime transactionDate, string[] searchData)
+            : base(id, type, transactionDate, searchData)
+        {
+        }
+
+        /// <summary>
+        /// Text to display for the search result row.
+        /// </summary>
+        public string DocNum
+        {
+            get
+            {
+                if (this.SearchData.Length > (int)QBSearchUI.LiabilityAdjustment.Fields.DOC_NUM)
+                    return this.SearchData[(int)QBSearchUI.LiabilityAdjustment.Fields.DOC_NUM].Trim();
+                else
+                    return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Extra information about the search result to display for the
+        /// search result row.
+        /// </summary>
+        public string Memo
+        {
+            get
+            {
+                if (this.SearchData.Length > (int)QBSearchUI.LiabilityAdjustment.Fields.MEMO)
+                    return this.SearchData[(int)QBSearchUI.LiabilityAdjustment.Fields.MEMO].Trim();
+                else
+                    return string.Empty;
+            }
+        }
+
+        public string Amount
+        {
+            get
+            {
+                // Inner spaces are removed as well, e.g. " 1 234.00 " becomes "1234.00".
+                if (this.SearchData.Length > (int)QBSearchUI.LiabilityAdjustment.Fields.AMOUNT)
+                    return this.SearchData[(int)QBSearchUI.LiabilityAdjustment.Fields.AMOUNT].Trim().Replace(" ", "");
+                else
+                    return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Needs a row Length of at least 6 for index 5. A row ending at the payroll date gives
+        /// empty.
+        /// </summary>
+        public string EmployeeName
+        {
+            get
+            {
+                if (this.SearchData.Length > (int)QBSearchUI.LiabilityAdjustment.Fields.EMPLOYEE_NAME)
+                    return this.SearchData[(int)QBSearchUI.LiabilityAdjustment.Fields.EMPLOYEE_NAME].Trim();
+                else
+                    return string.Empty;
+            }
+        }
+
+        public string ClassName
+        {
+            get
+            {
+                if (this.SearchData.Length > (int)QBSearchUI.LiabilityAdjustment.Fields.CLASS_NAME)
+                    return this.SearchData[(int)QBSearchUI.LiabilityAdjustment.Fields.CLASS_NAME].Trim();
+                else
+                    return string.Empty;
+            }
+        }
+      
+        public string IsSource
+        {
+            get
+            {
+                if (this.SearchData.Length > (int)QBSearchUI.LiabilityAdjustment.Fields.IS_SOURCE)
+                    return this.SearchData[(int)QBSearchUI.LiabilityAdjustment.Fields.IS_SOURCE].Trim();
+                else
+                    return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Falls back to "Company" when the employee column is missing, empty or only whitespace,
+        /// because EmployeeName is trimmed.
+        /// </summary>
+        public string FinalName
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty(EmployeeName))
+                {
+                    return EmployeeName;
+                }
+                else
+                {
+                    return "Company";
+                }
+            }
+        }
+    }
+}

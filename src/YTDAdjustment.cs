@@ -1,0 +1,128 @@
+using System;
+
+namespace QBSearchUI
+{
+    /// <summary>
+    /// Reads YTD adjustment columns from SearchData by position. Each accessor returns empty when
+    /// the row is too short to contain its column.
+    /// </summary>
+    public class YTDAdjustment : SearchDataItem
+    {
+        /// <summary>
+        /// Values are SearchData indices starting at 1, and slot 0 is not read here. IS_SOURCE = 7
+        /// is the same as the implicit value after EMPLOYEE_ID (6).
+        /// </summary>
+        private enum Fields
+        {
+            DOC_NUM = 1,
+            MEMO,
+            AMOUNT,
+            EMPLOYEE_NAME,
+            CLASS_NAME,
+            EMPLOYEE_ID,
+            IS_SOURCE = 7
+        }
+
+        public YTDAdjustment(int id, EntityTypes type, DateTime transactionDate, string[] searchData)
+            : base(id, type, transactionDate, searchData)
+        {
+        }
+
+        /// <summary>
+        /// Text to display for the search result row.
+        /// </summary>
+        public string DocNum
+        {
+            get
+            {
+                if (this.SearchData.Length > (int)QBSearchUI.YTDAdjustment.Fields.DOC_NUM)
+                    return this.SearchData[(int)QBSearchUI.YTDAdjustment.Fields.DOC_NUM].Trim();
+                else
+                    return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Extra information about the search result to display for the
+        /// search result row.
+        /// </summary>
+        public string Memo
+        {
+            get
+            {
+                if (this.SearchData.Length > (int)QBSearchUI.YTDAdjustment.Fields.MEMO)
+                    return this.SearchData[(int)QBSearchUI.YTDAdjustment.Fields.MEMO].Trim();
+                else
+                    return string.Empty;
+            }
+        }
+
+        public string Amount
+        {
+            get
+            {
+                // Inner spaces are removed as well, e.g. " 1 234.00 " becomes "1234.00".
+                if (this.SearchData.Length > (int)QBSearchUI.YTDAdjustment.Fields.AMOUNT)
+                    return this.SearchData[(int)QBSearchUI.YTDAdjustment.Fields.AMOUNT].Trim().Replace(" ", "");
+                else
+                    return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Needs a row Length of at least 5 for index 4. A row holding only slot 0, doc number,
+        /// memo and amount gives empty.
+        /// </summary>
+        public string EmployeeName
+        {
+            get
+            {
+                if (this.SearchData.Length > (int)QBSearchUI.YTDAdjustment.Fields.EMPLOYEE_NAME)
+                    return this.SearchData[(int)QBSearchUI.YTDAdjustment.Fields.EMPLOYEE_NAME].Trim();
+                else
+                    return string.Empty;
+            }
+        }
+
+        public string ClassName
+        {
+            get
+            {
+                if (this.SearchData.Length > (int)QBSearchUI.YTDAdjustment.Fields.CLASS_NAME)
+                    return this.SearchData[(int)QBSearchUI.YTDAdjustment.Fields.CLASS_NAME].Trim();
+                else
+                    return string.Empty;
+            }
+        }
+
+        public string IsSource
+        {
+            get
+            {
+                if (this.SearchData.Length > (int)QBSearchUI.YTDAdjustment.Fields.IS_SOURCE)
+                    return this.SearchData[(int)QBSearchUI.YTDAdjustment.Fields.IS_SOURCE].Trim();
+                else
+                    return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Falls back to "Company" when the employee column is missing, empty or only whitespace,
+        /// because EmployeeName is trimmed.
+        /// </summary>
+        public string FinalName
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty(EmployeeName))
+                {
+                    return EmployeeName;
+                }
+                else
+                {
+                    return "Company";
+                }
+            }
+        }
+    }
+}
