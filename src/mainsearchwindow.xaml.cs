@@ -113,7 +113,18 @@ public partial class MainSearchWindow :UserControl
             else if (command == 2001)
             {
                 ShowMoreSearchData();
-                
+                // The hits, else the panel that says why there are none: the date range, the
+                // tree or the check boxes leaving none of the hits found, or no hits at all.
+                bool found = mainViewModel.SearchItems.Count > 0;
+                StackPanel noResultsPanel = mainViewModel.advancePanelData.CurrentDateOption == AdvancePanelData.DateFilterOptions.CUSTOMFROMTO ? noResultsDateRangeInfoPanel
+                    : (mainViewModel.ResultsInfo != null && mainViewModel.ResultsInfo.TotalResults > 0 ? noFilterResultsInfoPanel : noResultsInfoPanel);
+                loadingGifInfoPanel.Visibility = Visibility.Collapsed;
+                presearchInfoPanel.Visibility = Visibility.Collapsed;
+                noResultsInfoPanel.Visibility = Visibility.Collapsed;
+                noResultsDateRangeInfoPanel.Visibility = Visibility.Collapsed;
+                noFilterResultsInfoPanel.Visibility = Visibility.Collapsed;
+                displayListBox.Visibility = found ? Visibility.Visible : Visibility.Collapsed;
+                noResultsPanel.Visibility = found ? Visibility.Collapsed : Visibility.Visible;
             }
             else
             {
@@ -804,9 +815,13 @@ public partial class MainSearchWindow :UserControl
             // Every node goes back to normal weight, and then only the selected node is made bold.
             TreeItemFontNormal();
             TreeView tempTreeView = sender as TreeView;
-            // SelectedItem can be null, for example while the child nodes are being removed and
-            // added back. temp would then be null and the next line throws.
+            // SelectedItem is null while no node is selected, for example after command 1001
+            // removed the selected child node; there is nothing to filter on then.
             TreeViewItem temp = tempTreeView.SelectedItem as TreeViewItem;
+            if (temp == null)
+            {
+                return;
+            }
 
             if (temp.IsSelected)
             {
@@ -814,7 +829,7 @@ public partial class MainSearchWindow :UserControl
             }
             // Without a date or amount filter, a category filter only makes sense on a search
             // term. An empty box sends the panel back to its starting prompt.
-            if (mainViewModel.advancePanelData.CurrentDateOption == AdvancePanelData.DateFilterOptions.NOTIMEFILTER
+            if (mainViewModel.advancePanelData.CurrentDateOption != AdvancePanelData.DateFilterOptions.CUSTOMFROMTO
                 && mainViewModel.advancePanelData.CurrentAmountOption == AdvancePanelData.AmountFilterOptions.NOAMTFILTER)
             {
                  //there should be search text for filtering to work
