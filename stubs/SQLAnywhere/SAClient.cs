@@ -18,6 +18,11 @@ namespace iAnywhere.Data.SQLAnywhere
     /// <summary>A connection to the company database file named by DBF in the connection string.</summary>
     public sealed class SAConnection : IDisposable
     {
+        static SAConnection()
+        {
+            SQLitePCL.raw.SetProvider(new SQLitePCL.SQLite3Provider_e_sqlite3());
+        }
+
         private readonly string connectionString;
         private SqliteConnection connection;
 
