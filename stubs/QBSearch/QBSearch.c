@@ -100,40 +100,19 @@ EXPORT int64_t ExecuteQBCommand(const char *command)
     return ok ? 0 : -1;
 }
 
-/* GetCurrencyCode: out[0] = QBSEARCH_CURRENCY as a malloc'd NUL-terminated UTF-16LE string
-   (decoded from UTF-8); returns 1, or 0 if the variable is unset or empty. */
+/* GetCurrencyCode: out[0] = QBSEARCH_CURRENCY as a malloc'd NUL-terminated UTF-16 string (a
+   currency code is ASCII, so each byte is widened); returns 1, or 0 if the variable is unset or
+   empty. */
 EXPORT int GetCurrencyCode(uint16_t **out)
 {
-    const unsigned char *p = (const unsigned char *)env_value("QBSEARCH_CURRENCY");
+    const char *code = env_value("QBSEARCH_CURRENCY");
     uint16_t *w;
-    size_t n = 0;
+    size_t i, n;
 
-    /* Each UTF-8 byte yields at most one UTF-16 unit (a 4-byte sequence yields two). */
-    if (out == NULL || p == NULL || (w = malloc((strlen((const char *)p) + 1) * sizeof *w)) == NULL)
+    if (out == NULL || code == NULL || (w = malloc(((n = strlen(code)) + 1) * sizeof *w)) == NULL)
         return 0;
-    while (*p != '\0') {
-        uint32_t c = *p++;
-        int extra = c >= 0xF0 ? 3 : c >= 0xE0 ? 2 : c >= 0xC0 ? 1 : 0;
-
-        if (extra > 0)
-            c &= 0x3F >> extra;
-        else if (c >= 0x80)
-            c = 0xFFFD;                     /* stray continuation byte */
-        for (; extra > 0; extra--) {
-            if ((*p & 0xC0) != 0x80) { c = 0xFFFD; break; }
-            c = (c << 6) | (*p++ & 0x3F);
-        }
-        if (c > 0x10FFFF)
-            c = 0xFFFD;
-        if (c >= 0x10000) {
-            c -= 0x10000;
-            w[n++] = (uint16_t)(0xD800 | (c >> 10));
-            w[n++] = (uint16_t)(0xDC00 | (c & 0x3FF));
-        } else {
-            w[n++] = (uint16_t)c;
-        }
-    }
-    w[n] = 0;
+    for (i = 0; i <= n; i++)
+        w[i] = (unsigned char)code[i];
     out[0] = w;
     return 1;
 }
