@@ -3,38 +3,31 @@ using System;
 namespace QBSearchUI
 {
     /// <summary>
-    /// Every item kind of the Items list, with its sales price.
+    /// The fields every name or list hit below holds at the same positions: its name and whether it
+    /// is inactive. Each kind adds its own fields after them.
     /// </summary>
-    public class Item : SearchDataItem
+    public class ListEntry : SearchDataItem
     {
         private enum Fields
         {
             NAME = 0,
-            SALES_PRICE_AMOUNT = 1,
-            IS_HIDDEN = 2
+            IS_HIDDEN = 1
         }
 
-        public Item(int id, EntityTypes type, DateTime transactionDate, string[] searchData)
+        public ListEntry(int id, EntityTypes type, DateTime transactionDate, string[] searchData)
             : base(id, type, transactionDate, searchData)
         {
         }
 
+        /// <summary>
+        /// Text to display for the search result row.
+        /// </summary>
         public string Name
         {
             get
             {
                 if (SearchData.Length > (int)Fields.NAME)
                     return SearchData[(int)Fields.NAME].Trim();
-                return string.Empty;
-            }
-        }
-
-        public string SalesPriceAmount
-        {
-            get
-            {
-                if (SearchData.Length > (int)Fields.SALES_PRICE_AMOUNT)
-                    return SearchData[(int)Fields.SALES_PRICE_AMOUNT].Trim().Replace(" ", "");
                 return string.Empty;
             }
         }
@@ -57,30 +50,44 @@ namespace QBSearchUI
     }
 
     /// <summary>
-    /// A payroll item, with the account it posts to.
+    /// Every item kind of the Items list, with its sales price.
     /// </summary>
-    public class PayrollItem : SearchDataItem
+    public class Item : ListEntry
     {
         private enum Fields
         {
-            NAME = 0,
-            ACCOUNT_NAME = 1,
-            IS_HIDDEN = 2
+            SALES_PRICE_AMOUNT = 2
+        }
+
+        public Item(int id, EntityTypes type, DateTime transactionDate, string[] searchData)
+            : base(id, type, transactionDate, searchData)
+        {
+        }
+
+        public string SalesPriceAmount
+        {
+            get
+            {
+                if (SearchData.Length > (int)Fields.SALES_PRICE_AMOUNT)
+                    return SearchData[(int)Fields.SALES_PRICE_AMOUNT].Trim().Replace(" ", "");
+                return string.Empty;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A payroll item, with the account it posts to.
+    /// </summary>
+    public class PayrollItem : ListEntry
+    {
+        private enum Fields
+        {
+            ACCOUNT_NAME = 2
         }
 
         public PayrollItem(int id, EntityTypes type, DateTime transactionDate, string[] searchData)
             : base(id, type, transactionDate, searchData)
         {
-        }
-
-        public string Name
-        {
-            get
-            {
-                if (SearchData.Length > (int)Fields.NAME)
-                    return SearchData[(int)Fields.NAME].Trim();
-                return string.Empty;
-            }
         }
 
         public string AccountName
@@ -92,46 +99,21 @@ namespace QBSearchUI
                 return string.Empty;
             }
         }
-
-        public bool IsHidden
-        {
-            get
-            {
-                if (SearchData.Length > (int)Fields.IS_HIDDEN)
-                {
-                    if (SearchData[(int)Fields.IS_HIDDEN] == "1")
-                        return true;
-                }
-                return false;
-            }
-        }
     }
 
     /// <summary>
     /// A price level, with the amount its prices are rounded to.
     /// </summary>
-    public class PriceLevel : SearchDataItem
+    public class PriceLevel : ListEntry
     {
         private enum Fields
         {
-            NAME = 0,
-            ROUND_TO_AMOUNT = 1,
-            IS_HIDDEN = 2
+            ROUND_TO_AMOUNT = 2
         }
 
         public PriceLevel(int id, EntityTypes type, DateTime transactionDate, string[] searchData)
             : base(id, type, transactionDate, searchData)
         {
-        }
-
-        public string Name
-        {
-            get
-            {
-                if (SearchData.Length > (int)Fields.NAME)
-                    return SearchData[(int)Fields.NAME].Trim();
-                return string.Empty;
-            }
         }
 
         public string RoundToAmount
@@ -143,18 +125,38 @@ namespace QBSearchUI
                 return string.Empty;
             }
         }
+    }
 
-        public bool IsHidden
+    /// <summary>
+    /// An entry of the To Do list.
+    /// </summary>
+    public class ToDo : ListEntry
+    {
+        public ToDo(int id, EntityTypes type, DateTime transactionDate, string[] searchData)
+            : base(id, type, transactionDate, searchData)
         {
-            get
-            {
-                if (SearchData.Length > (int)Fields.IS_HIDDEN)
-                {
-                    if (SearchData[(int)Fields.IS_HIDDEN] == "1")
-                        return true;
-                }
-                return false;
-            }
+        }
+    }
+
+    /// <summary>
+    /// An inventory site.
+    /// </summary>
+    public class Site : ListEntry
+    {
+        public Site(int id, EntityTypes type, DateTime transactionDate, string[] searchData)
+            : base(id, type, transactionDate, searchData)
+        {
+        }
+    }
+
+    /// <summary>
+    /// An item at an inventory site.
+    /// </summary>
+    public class ItemSite : ListEntry
+    {
+        public ItemSite(int id, EntityTypes type, DateTime transactionDate, string[] searchData)
+            : base(id, type, transactionDate, searchData)
+        {
         }
     }
 
@@ -191,126 +193,6 @@ namespace QBSearchUI
                 if (SearchData.Length > (int)Fields.JOB_OR_CUSTOMER_NAME)
                     return SearchData[(int)Fields.JOB_OR_CUSTOMER_NAME].Trim();
                 return string.Empty;
-            }
-        }
-    }
-
-    /// <summary>
-    /// An entry of the To Do list.
-    /// </summary>
-    public class ToDo : SearchDataItem
-    {
-        private enum Fields
-        {
-            NAME = 0,
-            IS_HIDDEN = 1
-        }
-
-        public ToDo(int id, EntityTypes type, DateTime transactionDate, string[] searchData)
-            : base(id, type, transactionDate, searchData)
-        {
-        }
-
-        public string Name
-        {
-            get
-            {
-                if (SearchData.Length > (int)Fields.NAME)
-                    return SearchData[(int)Fields.NAME].Trim();
-                return string.Empty;
-            }
-        }
-
-        public bool IsHidden
-        {
-            get
-            {
-                if (SearchData.Length > (int)Fields.IS_HIDDEN)
-                {
-                    if (SearchData[(int)Fields.IS_HIDDEN] == "1")
-                        return true;
-                }
-                return false;
-            }
-        }
-    }
-
-    /// <summary>
-    /// An inventory site.
-    /// </summary>
-    public class Site : SearchDataItem
-    {
-        private enum Fields
-        {
-            NAME = 0,
-            IS_HIDDEN = 1
-        }
-
-        public Site(int id, EntityTypes type, DateTime transactionDate, string[] searchData)
-            : base(id, type, transactionDate, searchData)
-        {
-        }
-
-        public string Name
-        {
-            get
-            {
-                if (SearchData.Length > (int)Fields.NAME)
-                    return SearchData[(int)Fields.NAME].Trim();
-                return string.Empty;
-            }
-        }
-
-        public bool IsHidden
-        {
-            get
-            {
-                if (SearchData.Length > (int)Fields.IS_HIDDEN)
-                {
-                    if (SearchData[(int)Fields.IS_HIDDEN] == "1")
-                        return true;
-                }
-                return false;
-            }
-        }
-    }
-
-    /// <summary>
-    /// An item at an inventory site.
-    /// </summary>
-    public class ItemSite : SearchDataItem
-    {
-        private enum Fields
-        {
-            NAME = 0,
-            IS_HIDDEN = 1
-        }
-
-        public ItemSite(int id, EntityTypes type, DateTime transactionDate, string[] searchData)
-            : base(id, type, transactionDate, searchData)
-        {
-        }
-
-        public string Name
-        {
-            get
-            {
-                if (SearchData.Length > (int)Fields.NAME)
-                    return SearchData[(int)Fields.NAME].Trim();
-                return string.Empty;
-            }
-        }
-
-        public bool IsHidden
-        {
-            get
-            {
-                if (SearchData.Length > (int)Fields.IS_HIDDEN)
-                {
-                    if (SearchData[(int)Fields.IS_HIDDEN] == "1")
-                        return true;
-                }
-                return false;
             }
         }
     }
