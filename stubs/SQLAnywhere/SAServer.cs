@@ -69,14 +69,16 @@ DELETE FROM abmc_last_searched_terms WHERE user_id IS @p0 AND rowid NOT IN
             Match m = AlterEventSwitch.Match(sql);
             if (m.Success)
             {
-                return "UPDATE sysevent SET enabled = '" + (m.Groups[2].Value == "enable" ? "Y" : "N")
-                    + "' WHERE event_name = '" + m.Groups[1].Value + "'";
+                values.Add(m.Groups[2].Value == "enable" ? "Y" : "N");
+                values.Add(m.Groups[1].Value);
+                return "UPDATE sysevent SET enabled = @p0 WHERE event_name = @p1";
             }
             m = AlterEventCondition.Match(sql);
             if (m.Success)
             {
                 values.Add(m.Groups[2].Value);
-                return "UPDATE sysevent SET condition = @p0 WHERE event_name = '" + m.Groups[1].Value + "'";
+                values.Add(m.Groups[1].Value);
+                return "UPDATE sysevent SET condition = @p0 WHERE event_name = @p1";
             }
             if (sql == CallUpdateSearchTerms)
             {
@@ -86,9 +88,8 @@ DELETE FROM abmc_last_searched_terms WHERE user_id IS @p0 AND rowid NOT IN
             if (sql == RefreshView)
             {
                 // mv_search_data is a plain table here: refreshing only records the time.
-                return "UPDATE sa_materialized_view_info SET ViewLastRefreshed = '"
-                    + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)
-                    + "' WHERE view_name = 'mv_search_data'";
+                values.Add(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
+                return "UPDATE sa_materialized_view_info SET ViewLastRefreshed = @p0 WHERE view_name = 'mv_search_data'";
             }
 
             int next = 0;
