@@ -49,7 +49,7 @@ namespace QBSearchUI
         /// The kinds GetDataSearchResults knows: menu commands come from the host, and attached
         /// documents and leads have searches of their own.
         /// </summary>
-        private static readonly List<EntityTypes> SEARCH_KINDS = Enum.GetValues(typeof(EntityTypes)).Cast<EntityTypes>()
+        internal static readonly List<EntityTypes> SEARCH_KINDS = Enum.GetValues(typeof(EntityTypes)).Cast<EntityTypes>()
             .Where(kind => kind != EntityTypes.MENU_ITEM && kind != EntityTypes.ATTACHED_DOC && kind != EntityTypes.LEADS).ToList();
 
         private static readonly CultureInfo enUS = new CultureInfo("en-US");

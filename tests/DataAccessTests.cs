@@ -20,7 +20,7 @@ namespace QBSearchUI.Tests
         private static int[] Search(string keyword, List<EntityTypes> kinds = null, string from = "", string to = "",
                                     AmountFilter amountFilter = AmountFilter.NOAMTFILTER, string amount = "")
         {
-            return DataAccess.GetDataSearchResults(keyword, kinds ?? TestDatabase.SearchKinds, from, to, amountFilter, amount)
+            return DataAccess.GetDataSearchResults(keyword, kinds ?? MainViewModel.SEARCH_KINDS, from, to, amountFilter, amount)
                 .Select(hit => hit.Id).OrderBy(id => id).ToArray();
         }
 

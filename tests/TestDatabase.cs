@@ -18,13 +18,6 @@ namespace QBSearchUI.Tests
         public static readonly string CommandLog = Environment.GetEnvironmentVariable("QBSEARCH_COMMAND_LOG");
 
         /// <summary>
-        /// The kinds the main search knows (it throws on the rest).
-        /// </summary>
-        public static readonly List<EntityTypes> SearchKinds = new List<EntityTypes>(
-            Array.FindAll((EntityTypes[])Enum.GetValues(typeof(EntityTypes)),
-                kind => kind != EntityTypes.MENU_ITEM && kind != EntityTypes.ATTACHED_DOC && kind != EntityTypes.LEADS));
-
-        /// <summary>
         /// A small company: fields joined by '^', each after a space. Invoice and bill fields:
         /// 1 number, 2 memo, 3 amount, 4-8 address, 9 due date, 10 paid, 11 customer or vendor.
         /// </summary>
