@@ -423,6 +423,10 @@ namespace QBSearchUI
                             searchItem = new SuspensePayCheck(entity_id, entity_type, transactionDate, searchString);
 
                             break;
+
+                        case EntityTypes.ATTACHED_DOC:
+                            searchItem = new AttachedDoc(entity_id, entity_type, transactionDate, search_data);
+                            break;
                         default:
                             // Any type not listed aborts the whole search, and results built so
                             // far are lost.
@@ -586,7 +590,8 @@ namespace QBSearchUI
             }
 
   
-            if (amountFilterOptions != AdvancePanelData.AmountFilterOptions.NOAMTFILTER)
+            // An empty amount adds no condition, as an empty date adds none.
+            if (amountFilterOptions != AdvancePanelData.AmountFilterOptions.NOAMTFILTER && !String.IsNullOrEmpty(amountString))
             {
                 if (! moreFilterstoBeAdded )
                 {

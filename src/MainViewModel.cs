@@ -46,7 +46,7 @@ namespace QBSearchUI
         public const int SHOW_RESULTS_COMMAND = 2001;
 
         /// <summary>
-        /// The kinds GetDataSearchResults knows: menu commands come from the host, and attached
+        /// The kinds the main search asks for: menu commands come from the host, and attached
         /// documents and leads have searches of their own.
         /// </summary>
         internal static readonly List<EntityTypes> SEARCH_KINDS = Enum.GetValues(typeof(EntityTypes)).Cast<EntityTypes>()

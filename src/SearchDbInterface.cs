@@ -70,6 +70,8 @@ namespace QBSearchUI
             catch (Exception ex)
             {
                 Logger.Log(ex);
+                // No connection: the next query tries again.
+                m_dbConnection = null;
             }
         }
         public List<Hashtable> SearchUsingKeywords(string whereClause)

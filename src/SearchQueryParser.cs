@@ -90,6 +90,8 @@ namespace QBSearchUI
             {
                 query = query.ToLower();
                 query = Cleanup(query);
+                // % _ and [ are LIKE's own characters; a set of one makes each a literal.
+                query = query.Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]");
                 
                 List<string[]> andedQueries = SplitQueryOnOR(query, true);
                 foreach (string[] a in andedQueries)
@@ -189,7 +191,7 @@ namespace QBSearchUI
                             string format = String.Format("{0}{1}{2}{3}{4}", d, delimiter, m, delimiter, y);
                             string format2 = String.Format("{0}{1}{2}{3}{4}", y, delimiter, m, delimiter, d);
                             string format3 = String.Format("{0}{1}{2}{3}{4}", m, delimiter, d, delimiter, y);
-                            string[] formats = { format, format2, format3 };
+                            string[] formats = { format3, format, format2 };
                             foreach (string f in formats)
                             {
                                 if (DateTime.TryParseExact(str,
@@ -487,7 +489,7 @@ namespace QBSearchUI
                         appendB = appendB.Trim();
                         exactMatchSQL.Add(appendB.Replace(SPACE_REPLACER, " "));
                         exactMatchSQL.Add(SPACE_AND_SPACE);
-                        appendB = appendB.Replace(SPACE_REPLACER, "");
+                        appendB = appendB.Replace(SPACE_REPLACER, " ");
 
                         sql += string.Format(" {0}", appendB);
                     }

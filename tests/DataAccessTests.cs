@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using QBSearchUI;
 using Xunit;
@@ -65,6 +66,34 @@ namespace QBSearchUI.Tests
 
             AttachedDoc document = Assert.IsType<AttachedDoc>(Assert.Single(hits));
             Assert.Equal("77", document.ADMAttachDocID);
+
+            // The main search over every kind keeps the attached document among its hits.
+            Assert.Equal(new[] { 30 }, Search("contract", Enum.GetValues(typeof(EntityTypes)).Cast<EntityTypes>().ToList()));
+        }
+
+        [Fact]
+        public void ConnectionThatFailedWhenCreatedIsMadeOnTheNextQuery()
+        {
+            // The stand-in opens the database file relative to the current folder; there a folder
+            // of that name stands in its way.
+            string current = Directory.GetCurrentDirectory();
+            string blocked = Directory.CreateTempSubdirectory().FullName;
+            Directory.CreateDirectory(Path.Combine(blocked, Environment.GetEnvironmentVariable("QBSEARCH_DB")));
+            Directory.SetCurrentDirectory(blocked);
+            SearchDbInterface searchDb;
+            try
+            {
+                searchDb = new SearchDbInterface();
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(current);
+                Directory.Delete(blocked, true);
+            }
+
+            int idleTime, interval;
+            searchDb.GetRefreshEventParameters(out idleTime, out interval);
+            Assert.Equal(600, idleTime);
         }
 
         [Fact]
@@ -83,6 +112,7 @@ namespace QBSearchUI.Tests
         [InlineData("\"high stree\"", new int[0])]
         [InlineData("*supplies*", new[] { 2, 20 })]
         [InlineData("25/12/2026", new[] { 11 })]            // a date matches its yyyyMMdd form
+        [InlineData("03/01/2026", new[] { 20 })]            // month first where either part could be the month
         public void KeywordTerms(string keyword, int[] expected)
         {
             Assert.Equal(expected, Search(keyword));
@@ -106,6 +136,7 @@ namespace QBSearchUI.Tests
         [InlineData(AmountFilter.EQUALAMTFILTER, "250", new[] { 10 })]
         [InlineData(AmountFilter.GREATERAMTFILTER, "1,000", new[] { 11 })]
         [InlineData(AmountFilter.LESSAMTFILTER, "100", new[] { 1, 2, 20 })]
+        [InlineData(AmountFilter.EQUALAMTFILTER, "", new[] { 1, 2, 10, 11, 20 })]   // no amount, no condition
         public void AmountConditions(AmountFilter amountFilter, string amount, int[] expected)
         {
             Assert.Equal(expected, Search("", amountFilter: amountFilter, amount: amount));

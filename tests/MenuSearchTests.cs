@@ -43,6 +43,12 @@ namespace QBSearchUI.Tests
         }
 
         [Fact]
+        public void QuotedPhraseKeepsItsSpacesInTheQuery()
+        {
+            Assert.Equal("customer centre", FeatureSearchQueryParse.GetFeatureSearchQuery("\"customer centre\"").Query);
+        }
+
+        [Fact]
         public void NoMenuItemWhenNoCommandMatchesOrADateRangeIsOn()
         {
             Assert.Empty(Search("acme"));
