@@ -54,9 +54,8 @@ namespace QBSearchUI
 			}
 			if (((SearchItem)value).Type == EntityTypes.EMPLOYEE)
 			{
-				// Employee records return the boolean false rather than a Visibility value,
-				// whatever their fields hold.
-				return false;
+				// Employee records collapse the header, whatever their fields hold.
+				return System.Windows.Visibility.Collapsed;
 			}
 			if (((SearchItem)value).Type == EntityTypes.ESTIMATE)
 			{
@@ -71,9 +70,7 @@ namespace QBSearchUI
 				Bill bill = (Bill)value;
 				if (String.IsNullOrEmpty(bill.Amount))
 				{
-					// The bill-like types return the string "TO " when the amount is empty, not a
-					// Visibility. The binding target therefore receives a string for these types.
-					return "TO ";
+					return System.Windows.Visibility.Collapsed;
 				}
 			}
 			
@@ -82,7 +79,7 @@ namespace QBSearchUI
 				BillCCard bill = (BillCCard)value;
 				if (String.IsNullOrEmpty(bill.Amount))
 				{
-					return "TO ";
+					return System.Windows.Visibility.Collapsed;
 				}
 			}
 			if (((SearchItem)value).Type == EntityTypes.BILL_CREDITS)
@@ -90,7 +87,7 @@ namespace QBSearchUI
 				BillCredit bill = (BillCredit)value;
 				if (String.IsNullOrEmpty(bill.Amount))
 				{
-					return "TO ";
+					return System.Windows.Visibility.Collapsed;
 				}
 			}
 			if (((SearchItem)value).Type == EntityTypes.BILL_PAYMENTS)
@@ -98,7 +95,7 @@ namespace QBSearchUI
 				BillPayment bill = (BillPayment)value;
 				if (String.IsNullOrEmpty(bill.Amount))
 				{
-					return "TO ";
+					return System.Windows.Visibility.Collapsed;
 				}
 			}
 
@@ -107,7 +104,7 @@ namespace QBSearchUI
 					SalesTaxPayment bill = (SalesTaxPayment)value;
 					if (String.IsNullOrEmpty(bill.Amount))
 					{
-						return "TO ";
+						return System.Windows.Visibility.Collapsed;
 					}
 				}
 
@@ -116,7 +113,7 @@ namespace QBSearchUI
 				ItemReceipts bill = (ItemReceipts)value;
 				if (String.IsNullOrEmpty(bill.Amount))
 				{
-					return "TO ";
+					return System.Windows.Visibility.Collapsed;
 				}
 			}
 			

@@ -275,8 +275,10 @@ public partial class MainSearchWindow :UserControl
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             // FromVisual only works after the control sits in a window, which is why the hook is
-            // added in Loaded and not in the constructor. Each Loaded event adds one more hook.
+            // added in Loaded and not in the constructor. A hook added by an earlier Loaded event
+            // is removed first, so the window has one.
             HwndSource _source = (HwndSource)HwndSource.FromVisual(this);
+            _source.RemoveHook(new HwndSourceHook(WndProc));
             _source.AddHook(new HwndSourceHook(WndProc));
             searchContextMenu.PlacementTarget = searchComboBox;
 
@@ -657,7 +659,10 @@ public partial class MainSearchWindow :UserControl
             }
         }
 
-        private void InvokeSearch()
+        /// <summary>
+        /// False when the amount was rejected, and no search is to run.
+        /// </summary>
+        private bool InvokeSearch()
         {
             // The amount is checked only when the amount filter is on. "$" and "," are removed
             // first, so "$1,250.50" parses as 1250.50.
@@ -675,7 +680,7 @@ public partial class MainSearchWindow :UserControl
                     AmountTextBox.Text = "";
                     AmountTextBox.Focus();
                     mainViewModel.SetDefaultValueRangeFilter();
-                    return;
+                    return false;
                 }
 
                 else
@@ -686,7 +691,7 @@ public partial class MainSearchWindow :UserControl
                         MessageBox.Show("Please enter a number", "Error");
                         AmountTextBox.Text = "";
                         AmountTextBox.Focus();
-                        return;
+                        return false;
                     }
                 }
 
@@ -703,6 +708,7 @@ public partial class MainSearchWindow :UserControl
             noFilterResultsInfoPanel.Visibility = Visibility.Collapsed;
             HowToShowMoreOptions.Visibility = Visibility.Hidden;
             ListDisplayGrid.BringIntoView();
+            return true;
         }
 
         private void SearchButtonClick(object sender, RoutedEventArgs e)
@@ -717,15 +723,21 @@ public partial class MainSearchWindow :UserControl
         private void DateField_Enter(int id)
         {
             ValidateDateField(id); // check if start and end dates are valid (start shoudnt be after end). 
+            // A from date after the to date blanked the picker just edited: no range to search.
+            if (FromDatePicker.Text == "" || ToDatePicker.Text == "")
+            {
+                return;
+            }
 
             mainViewModel.SetCurrentDateFilter(AdvancePanelData.DateFilterOptions.CUSTOMFROMTO);
 
             mainViewModel.SelectAllCheckBoxes();
             mainViewModel.SetDefaultTree();
 
-            InvokeSearch();
-
-            mainViewModel.SearchCommand.Execute(null);
+            if (InvokeSearch())
+            {
+                mainViewModel.SearchCommand.Execute(null);
+            }
         }
 
         private void ClearAdvanceSearchClick(object sender, RoutedEventArgs e)
@@ -903,6 +915,11 @@ public partial class MainSearchWindow :UserControl
                 mSelectedFilters.Add(EntityTypes.ITEM_INVENTORY);
                 mSelectedFilters.Add(EntityTypes.ITEM_LIST);
                 mSelectedFilters.Add(EntityTypes.ITEM_SALES_TAX);
+                mSelectedFilters.Add(EntityTypes.ITEM_GROUP);
+                mSelectedFilters.Add(EntityTypes.ITEM_PAYMENT);
+                mSelectedFilters.Add(EntityTypes.ITEM_SALES_TAX_GROUP);
+                mSelectedFilters.Add(EntityTypes.ITEM_SUBTOTAL);
+                mSelectedFilters.Add(EntityTypes.FIXED_ASSET_ITEM);
 
                 mSelectedFilters.Add(EntityTypes.PRICE_LEVEL);
                 mSelectedFilters.Add(EntityTypes.SITE);
@@ -1112,6 +1129,11 @@ public partial class MainSearchWindow :UserControl
                     mSelectedFilters.Add(EntityTypes.ITEM_INVENTORY);
                     mSelectedFilters.Add(EntityTypes.ITEM_SALES_TAX);
                     mSelectedFilters.Add(EntityTypes.ITEM_LIST);
+                    mSelectedFilters.Add(EntityTypes.ITEM_GROUP);
+                    mSelectedFilters.Add(EntityTypes.ITEM_PAYMENT);
+                    mSelectedFilters.Add(EntityTypes.ITEM_SALES_TAX_GROUP);
+                    mSelectedFilters.Add(EntityTypes.ITEM_SUBTOTAL);
+                    mSelectedFilters.Add(EntityTypes.FIXED_ASSET_ITEM);
             }
               if (EmployeesNode.IsSelected) 
               {
