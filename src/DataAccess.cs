@@ -626,7 +626,7 @@ namespace QBSearchUI
                 {
                     whereClause.Append(amount.ToString(enUS));
                 }
-                else if (!String.IsNullOrEmpty(amountString))
+                else
                 {
                     throw new FormatException("Amount not in the correct format: " + amountString);
                 }
