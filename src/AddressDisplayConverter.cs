@@ -69,13 +69,13 @@ namespace QBSearchUI
                 }
                 else if (((SearchItem)value).Type == EntityTypes.EMPLOYEE)
                 {
-                    Employee oEmployeee = (Employee)value;
+                    Employee oEmployee = (Employee)value;
                     string addressLine;
-                    addressLine = oEmployeee.AddressLine1.Length > 0 ? oEmployeee.AddressLine1 + " " : "";
-                    addressLine += oEmployeee.AddressLine2.Length > 0 ? oEmployeee.AddressLine2 + " " : "";
-                    addressLine += oEmployeee.AddressLine3.Length > 0 ? oEmployeee.AddressLine3 + " " : "";
-                    addressLine += oEmployeee.AddressLine4.Length > 0 ? oEmployeee.AddressLine4 + " " : "";
-                    addressLine += oEmployeee.AddressLine5.Length > 0 ? oEmployeee.AddressLine5 + " " : "";
+                    addressLine = oEmployee.AddressLine1.Length > 0 ? oEmployee.AddressLine1 + " " : "";
+                    addressLine += oEmployee.AddressLine2.Length > 0 ? oEmployee.AddressLine2 + " " : "";
+                    addressLine += oEmployee.AddressLine3.Length > 0 ? oEmployee.AddressLine3 + " " : "";
+                    addressLine += oEmployee.AddressLine4.Length > 0 ? oEmployee.AddressLine4 + " " : "";
+                    addressLine += oEmployee.AddressLine5.Length > 0 ? oEmployee.AddressLine5 + " " : "";
                     return addressLine;
                 }
                 else if (((SearchItem)value).Type == EntityTypes.ESTIMATE)
@@ -168,50 +168,48 @@ namespace QBSearchUI
                 }
                 else if (((SearchItem)value).Type == EntityTypes.BILL_CCARD)
                 {
-                    // BILL_CCARD uses the same local name as the BILL branch. Each branch has its
-                    // own scope, so the names do not clash.
-                    BillCCard oBill = (BillCCard)value;
+                    BillCCard oBillCCard = (BillCCard)value;
                     string addressLine;
-                    addressLine = oBill.AddressLine1.Length > 0 ? oBill.AddressLine1 + " " : "";
-                    addressLine += oBill.AddressLine2.Length > 0 ? oBill.AddressLine2 + " " : "";
-                    addressLine += oBill.AddressLine3.Length > 0 ? oBill.AddressLine3 + " " : "";
-                    addressLine += oBill.AddressLine4.Length > 0 ? oBill.AddressLine4 + " " : "";
-                    addressLine += oBill.AddressLine5.Length > 0 ? oBill.AddressLine5 + " " : "";
+                    addressLine = oBillCCard.AddressLine1.Length > 0 ? oBillCCard.AddressLine1 + " " : "";
+                    addressLine += oBillCCard.AddressLine2.Length > 0 ? oBillCCard.AddressLine2 + " " : "";
+                    addressLine += oBillCCard.AddressLine3.Length > 0 ? oBillCCard.AddressLine3 + " " : "";
+                    addressLine += oBillCCard.AddressLine4.Length > 0 ? oBillCCard.AddressLine4 + " " : "";
+                    addressLine += oBillCCard.AddressLine5.Length > 0 ? oBillCCard.AddressLine5 + " " : "";
                     return addressLine;
                 }
                 else if (((SearchItem)value).Type == EntityTypes.BILL_CREDITS)
                 {
-                    BillCredit oBill = (BillCredit)value;
+                    BillCredit oBillCredit = (BillCredit)value;
                     string addressLine;
-                    addressLine = oBill.AddressLine1.Length > 0 ? oBill.AddressLine1 + " " : "";
-                    addressLine += oBill.AddressLine2.Length > 0 ? oBill.AddressLine2 + " " : "";
-                    addressLine += oBill.AddressLine3.Length > 0 ? oBill.AddressLine3 + " " : "";
-                    addressLine += oBill.AddressLine4.Length > 0 ? oBill.AddressLine4 + " " : "";
-                    addressLine += oBill.AddressLine5.Length > 0 ? oBill.AddressLine5 + " " : "";
+                    addressLine = oBillCredit.AddressLine1.Length > 0 ? oBillCredit.AddressLine1 + " " : "";
+                    addressLine += oBillCredit.AddressLine2.Length > 0 ? oBillCredit.AddressLine2 + " " : "";
+                    addressLine += oBillCredit.AddressLine3.Length > 0 ? oBillCredit.AddressLine3 + " " : "";
+                    addressLine += oBillCredit.AddressLine4.Length > 0 ? oBillCredit.AddressLine4 + " " : "";
+                    addressLine += oBillCredit.AddressLine5.Length > 0 ? oBillCredit.AddressLine5 + " " : "";
                     return addressLine;
                 }
                 else if (((SearchItem)value).Type == EntityTypes.BILL_PAYMENTS)
                 {
-                    BillPayment oBill = (BillPayment)value;
+                    BillPayment oBillPayment = (BillPayment)value;
                     string addressLine;
-                    addressLine = oBill.AddressLine1.Length > 0 ? oBill.AddressLine1 + " " : "";
-                    addressLine += oBill.AddressLine2.Length > 0 ? oBill.AddressLine2 + " " : "";
-                    addressLine += oBill.AddressLine3.Length > 0 ? oBill.AddressLine3 + " " : "";
-                    addressLine += oBill.AddressLine4.Length > 0 ? oBill.AddressLine4 + " " : "";
-                    addressLine += oBill.AddressLine5.Length > 0 ? oBill.AddressLine5 + " " : "";
+                    addressLine = oBillPayment.AddressLine1.Length > 0 ? oBillPayment.AddressLine1 + " " : "";
+                    addressLine += oBillPayment.AddressLine2.Length > 0 ? oBillPayment.AddressLine2 + " " : "";
+                    addressLine += oBillPayment.AddressLine3.Length > 0 ? oBillPayment.AddressLine3 + " " : "";
+                    addressLine += oBillPayment.AddressLine4.Length > 0 ? oBillPayment.AddressLine4 + " " : "";
+                    addressLine += oBillPayment.AddressLine5.Length > 0 ? oBillPayment.AddressLine5 + " " : "";
                     return addressLine;
                 }
                 else if (((SearchItem)value).Type == EntityTypes.SALES_TAX_PAYMENTS)
                 {
                     // The joining rules are the same as in every other branch: non-empty lines are
                     // separated by one space, with a trailing space and no trimming.
-                    SalesTaxPayment oBillSales = (SalesTaxPayment)value;
+                    SalesTaxPayment oSalesTaxPayment = (SalesTaxPayment)value;
                     string addressLine;
-                    addressLine = oBillSales.AddressLine1.Length > 0 ? oBillSales.AddressLine1 + " " : "";
-                    addressLine += oBillSales.AddressLine2.Length > 0 ? oBillSales.AddressLine2 + " " : "";
-                    addressLine += oBillSales.AddressLine3.Length > 0 ? oBillSales.AddressLine3 + " " : "";
-                    addressLine += oBillSales.AddressLine4.Length > 0 ? oBillSales.AddressLine4 + " " : "";
-                    addressLine += oBillSales.AddressLine5.Length > 0 ? oBillSales.AddressLine5 + " " : "";
+                    addressLine = oSalesTaxPayment.AddressLine1.Length > 0 ? oSalesTaxPayment.AddressLine1 + " " : "";
+                    addressLine += oSalesTaxPayment.AddressLine2.Length > 0 ? oSalesTaxPayment.AddressLine2 + " " : "";
+                    addressLine += oSalesTaxPayment.AddressLine3.Length > 0 ? oSalesTaxPayment.AddressLine3 + " " : "";
+                    addressLine += oSalesTaxPayment.AddressLine4.Length > 0 ? oSalesTaxPayment.AddressLine4 + " " : "";
+                    addressLine += oSalesTaxPayment.AddressLine5.Length > 0 ? oSalesTaxPayment.AddressLine5 + " " : "";
                     return addressLine;
                 }
                 else if (((SearchItem)value).Type == EntityTypes.ITEM_RECEIPTS)
@@ -249,15 +247,13 @@ namespace QBSearchUI
                 }
                 else if (((SearchItem)value).Type == EntityTypes.OTHER_NAMES)
                 {
-                    // The joining rules are the same as above; the local name does not affect the
-                    // result.
-                    OtherName oItemSite = (OtherName)value;
+                    OtherName oOtherName = (OtherName)value;
                     string addressLine;
-                    addressLine = oItemSite.AddressLine1.Length > 0 ? oItemSite.AddressLine1 + " " : "";
-                    addressLine += oItemSite.AddressLine2.Length > 0 ? oItemSite.AddressLine2 + " " : "";
-                    addressLine += oItemSite.AddressLine3.Length > 0 ? oItemSite.AddressLine3 + " " : "";
-                    addressLine += oItemSite.AddressLine4.Length > 0 ? oItemSite.AddressLine4 + " " : "";
-                    addressLine += oItemSite.AddressLine5.Length > 0 ? oItemSite.AddressLine5 + " " : "";
+                    addressLine = oOtherName.AddressLine1.Length > 0 ? oOtherName.AddressLine1 + " " : "";
+                    addressLine += oOtherName.AddressLine2.Length > 0 ? oOtherName.AddressLine2 + " " : "";
+                    addressLine += oOtherName.AddressLine3.Length > 0 ? oOtherName.AddressLine3 + " " : "";
+                    addressLine += oOtherName.AddressLine4.Length > 0 ? oOtherName.AddressLine4 + " " : "";
+                    addressLine += oOtherName.AddressLine5.Length > 0 ? oOtherName.AddressLine5 + " " : "";
                     return addressLine;
                 }
                 else if (((SearchItem)value).Type == EntityTypes.PAYCHECK)

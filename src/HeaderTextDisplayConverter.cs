@@ -76,24 +76,24 @@ namespace QBSearchUI
 			
 			if (((SearchItem)value).Type == EntityTypes.BILL_CCARD)
 			{
-				BillCCard bill = (BillCCard)value;
-				if (String.IsNullOrEmpty(bill.Amount))
+				BillCCard billCCard = (BillCCard)value;
+				if (String.IsNullOrEmpty(billCCard.Amount))
 				{
 					return System.Windows.Visibility.Collapsed;
 				}
 			}
 			if (((SearchItem)value).Type == EntityTypes.BILL_CREDITS)
 			{
-				BillCredit bill = (BillCredit)value;
-				if (String.IsNullOrEmpty(bill.Amount))
+				BillCredit billCredit = (BillCredit)value;
+				if (String.IsNullOrEmpty(billCredit.Amount))
 				{
 					return System.Windows.Visibility.Collapsed;
 				}
 			}
 			if (((SearchItem)value).Type == EntityTypes.BILL_PAYMENTS)
 			{
-				BillPayment bill = (BillPayment)value;
-				if (String.IsNullOrEmpty(bill.Amount))
+				BillPayment billPayment = (BillPayment)value;
+				if (String.IsNullOrEmpty(billPayment.Amount))
 				{
 					return System.Windows.Visibility.Collapsed;
 				}
@@ -101,8 +101,8 @@ namespace QBSearchUI
 
 				if (((SearchItem)value).Type == EntityTypes.SALES_TAX_PAYMENTS)
 				{
-					SalesTaxPayment bill = (SalesTaxPayment)value;
-					if (String.IsNullOrEmpty(bill.Amount))
+					SalesTaxPayment salesTaxPayment = (SalesTaxPayment)value;
+					if (String.IsNullOrEmpty(salesTaxPayment.Amount))
 					{
 						return System.Windows.Visibility.Collapsed;
 					}
@@ -110,8 +110,8 @@ namespace QBSearchUI
 
 			if (((SearchItem)value).Type == EntityTypes.ITEM_RECEIPTS)
 			{
-				ItemReceipts bill = (ItemReceipts)value;
-				if (String.IsNullOrEmpty(bill.Amount))
+				ItemReceipts itemReceipts = (ItemReceipts)value;
+				if (String.IsNullOrEmpty(itemReceipts.Amount))
 				{
 					return System.Windows.Visibility.Collapsed;
 				}
@@ -211,8 +211,8 @@ namespace QBSearchUI
 			}
 			if (((SearchItem)value).Type == EntityTypes.BUILD_ASSEMBLY)
 			{
-				BuildAssembly journalEntry = (BuildAssembly)value;
-				if (String.IsNullOrEmpty(journalEntry.ItemName))
+				BuildAssembly buildAssembly = (BuildAssembly)value;
+				if (String.IsNullOrEmpty(buildAssembly.ItemName))
 				{
 					return System.Windows.Visibility.Collapsed;
 				}
@@ -221,24 +221,24 @@ namespace QBSearchUI
 
 			if (((SearchItem)value).Type == EntityTypes.INVENTORY_ADJUSTMENT)
 			{
-				InventoryAdjustment journalEntry = (InventoryAdjustment)value;
-				if (String.IsNullOrEmpty(journalEntry.Amount) || Double.Parse(journalEntry.Amount)==0)
+				InventoryAdjustment inventoryAdjustment = (InventoryAdjustment)value;
+				if (String.IsNullOrEmpty(inventoryAdjustment.Amount) || Double.Parse(inventoryAdjustment.Amount)==0)
 				{
 					return System.Windows.Visibility.Collapsed;
 				}
 			}
 			if (((SearchItem)value).Type == EntityTypes.STATEMENT_CHARGE)
 			{
-				StatementCharge journalEntry = (StatementCharge)value;
-				if (String.IsNullOrEmpty(journalEntry.Amount))
+				StatementCharge statementCharge = (StatementCharge)value;
+				if (String.IsNullOrEmpty(statementCharge.Amount))
 				{
 					return System.Windows.Visibility.Collapsed;
 				}
 			}
 			if (((SearchItem)value).Type == EntityTypes.TRANSFERS)
 			{
-				Transfer journalEntry = (Transfer)value;
-				if (String.IsNullOrEmpty(journalEntry.Amount))
+				Transfer transfer = (Transfer)value;
+				if (String.IsNullOrEmpty(transfer.Amount))
 				{
 					return System.Windows.Visibility.Collapsed;
 				}
@@ -246,8 +246,8 @@ namespace QBSearchUI
 
 			if (((SearchItem)value).Type == EntityTypes.INVENTORY_TRANSFER)
 			{
-				InventoryTransfer journalEntry = (InventoryTransfer)value;
-				if (String.IsNullOrEmpty(journalEntry.ItemName))
+				InventoryTransfer inventoryTransfer = (InventoryTransfer)value;
+				if (String.IsNullOrEmpty(inventoryTransfer.ItemName))
 				{
 					return System.Windows.Visibility.Collapsed;
 				}
@@ -287,8 +287,8 @@ namespace QBSearchUI
 			}
 			if (((SearchItem)value).Type == EntityTypes.PAYROLL_LIABILITY_CHECK)
 			{
-				PayrollLiabilityCheck pLCheck = (PayrollLiabilityCheck)value;
-				if (String.IsNullOrEmpty(pLCheck.Amount))
+				PayrollLiabilityCheck payrollLiabilityCheck = (PayrollLiabilityCheck)value;
+				if (String.IsNullOrEmpty(payrollLiabilityCheck.Amount))
 				{
 					return System.Windows.Visibility.Collapsed;
 				}
@@ -296,16 +296,16 @@ namespace QBSearchUI
 
 			if (((SearchItem)value).Type == EntityTypes.LIABILITY_ADJUSTMENT)
 			{
-				LiabilityAdjustment payCheck = (LiabilityAdjustment)value;
-				if (String.IsNullOrEmpty(payCheck.Amount))
+				LiabilityAdjustment liabilityAdjustment = (LiabilityAdjustment)value;
+				if (String.IsNullOrEmpty(liabilityAdjustment.Amount))
 				{
 					return System.Windows.Visibility.Collapsed;
 				}
 			}
 				if (((SearchItem)value).Type == EntityTypes.YTD_ADJUSTMENT)
 				{
-					YTDAdjustment payCheck = (YTDAdjustment)value;
-					if (String.IsNullOrEmpty(payCheck.Amount))
+					YTDAdjustment ytdAdjustment = (YTDAdjustment)value;
+					if (String.IsNullOrEmpty(ytdAdjustment.Amount))
 					{
 						return System.Windows.Visibility.Collapsed;
 					}
@@ -348,8 +348,8 @@ namespace QBSearchUI
 
 				if (((SearchItem)value).Type == EntityTypes.SUSPENSEPAYCHECK)
 				{
-					SuspensePayCheck supercheck = (SuspensePayCheck)value;
-					if (String.IsNullOrEmpty(supercheck.Amount))
+					SuspensePayCheck suspensePayCheck = (SuspensePayCheck)value;
+					if (String.IsNullOrEmpty(suspensePayCheck.Amount))
 					{
 						return System.Windows.Visibility.Collapsed;
 					}
