@@ -94,19 +94,19 @@ namespace QBSearchUI
                 query = query.Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]");
                 
                 List<string[]> andedQueries = SplitQueryOnOR(query, true);
-                foreach (string[] a in andedQueries)
+                foreach (string[] andedWords in andedQueries)
                 {
-                    foreach (string b in a)
+                    foreach (string word in andedWords)
                     {
-                        if (b.Contains(QUOTE_INDICATOR))
+                        if (word.Contains(QUOTE_INDICATOR))
                         {
                             sql += string.Format(" {0} LIKE '% {1}[ ^]%' {2}", COLUMN_NAME, 
-                                b.Replace(QUOTE_INDICATOR, ""), SPACE_AND_SPACE);
+                                word.Replace(QUOTE_INDICATOR, ""), SPACE_AND_SPACE);
                         }
                         else
                         {
                             sql += string.Format(" {0} LIKE '%{1}%' {2}", COLUMN_NAME, 
-                                TrimWildCharacters(b), SPACE_AND_SPACE);
+                                TrimWildCharacters(word), SPACE_AND_SPACE);
                         }
                     }
 
@@ -248,7 +248,7 @@ namespace QBSearchUI
             query = query.Replace("\r", " ");
             query = query.Replace("\t", " ");
             query = query.Replace("'", "''");
-            return query = query.Trim();
+            return query.Trim();
         }
 
         private static string FindDate(string query)
@@ -326,14 +326,14 @@ namespace QBSearchUI
         {
             query = query.Trim();
             token = token.ToLower();
-            string str = token + " ";
-            string str2 = " " + token;
-            while (query.StartsWith(str))
+            string tokenAndSpace = token + " ";
+            string spaceAndToken = " " + token;
+            while (query.StartsWith(tokenAndSpace))
             {
                 query = query.Substring(token.Length);
                 query = query.Trim();
             }
-            while (query.EndsWith(str2))
+            while (query.EndsWith(spaceAndToken))
             {
                 query = query.Substring(0, query.Length - token.Length);
                 query = query.Trim();
@@ -361,13 +361,13 @@ namespace QBSearchUI
             List<string> keywords = new List<string>();
             keywords.Add(OR);
             keywords.Add(AND);
-            foreach(string their in EXTRA_OR_KEYWORDS)
+            foreach(string keyword in EXTRA_OR_KEYWORDS)
             {
-                keywords.Add(their);
+                keywords.Add(keyword);
             }
-            foreach (string their in EXTRA_AND_KEYWORDS)
+            foreach (string keyword in EXTRA_AND_KEYWORDS)
             {
-                keywords.Add(their);
+                keywords.Add(keyword);
             }
 
             while(StartsOrEndsWith(query, keywords))
@@ -473,25 +473,25 @@ namespace QBSearchUI
                 query = Cleanup(query);
 
                 List<string[]> andedQueries = SplitQueryOnOR(query, false);
-                foreach (string[] a in andedQueries)
+                foreach (string[] andedWords in andedQueries)
                 {
-                    foreach (string b in a)
+                    foreach (string word in andedWords)
                     {
-                        string appendB = b;
-                        if (b.Contains(QUOTE_INDICATOR))
+                        string appendWord = word;
+                        if (word.Contains(QUOTE_INDICATOR))
                         {
-                            appendB = appendB.Replace(QUOTE_INDICATOR, "");
+                            appendWord = appendWord.Replace(QUOTE_INDICATOR, "");
                         }
-                        else if (b.StartsWith("*") || b.EndsWith("*"))
+                        else if (word.StartsWith("*") || word.EndsWith("*"))
                         {
-                            appendB = appendB.Replace("*", "");
+                            appendWord = appendWord.Replace("*", "");
                         }
-                        appendB = appendB.Trim();
-                        exactMatchSQL.Add(appendB.Replace(SPACE_REPLACER, " "));
+                        appendWord = appendWord.Trim();
+                        exactMatchSQL.Add(appendWord.Replace(SPACE_REPLACER, " "));
                         exactMatchSQL.Add(SPACE_AND_SPACE);
-                        appendB = appendB.Replace(SPACE_REPLACER, " ");
+                        appendWord = appendWord.Replace(SPACE_REPLACER, " ");
 
-                        sql += string.Format(" {0}", appendB);
+                        sql += string.Format(" {0}", appendWord);
                     }
 
                     sql = sql.Trim();
