@@ -36,17 +36,16 @@ namespace QBSearchUI
         }
 
       /// <summary>
-      /// Same one-slot pattern as GetConnectionString. The out parameter receives the currency
-      /// code.
+      /// Same one-slot pattern as GetConnectionString.
       /// </summary>
-      internal static bool GetCurrencyCode(out string connectionString)
+      internal static bool GetCurrencyCode(out string currencyCode)
       {
-        connectionString = string.Empty;
+        currencyCode = string.Empty;
         string[] output = new string[1];
         bool bRetval = m_pFuncGetCurrencyCode(output);
         if (bRetval)
         {
-          connectionString = output[0];
+          currencyCode = output[0];
         }
         return bRetval;
       }
@@ -69,10 +68,10 @@ namespace QBSearchUI
         internal static bool GetFeatureSearchData(out string resultXML, string args)
         {
             resultXML = string.Empty;
-            string[] tempStr = new string[1];
+            string[] output = new string[1];
 
-            m_pFuncGetFeatureSearchData(tempStr, args);
-            resultXML = tempStr[0];
+            m_pFuncGetFeatureSearchData(output, args);
+            resultXML = output[0];
             return true;
         }
 
@@ -83,10 +82,10 @@ namespace QBSearchUI
         internal static bool GetUserPermissions(out string permissions, string args)
         {
             permissions = string.Empty;
-            string[] tempStr = new string[1];
+            string[] output = new string[1];
 
-            m_pFuncGetUserPermissions(tempStr, args);
-            permissions = tempStr[0];
+            m_pFuncGetUserPermissions(output, args);
+            permissions = output[0];
             return true;
         }
 
@@ -96,10 +95,10 @@ namespace QBSearchUI
         internal static bool GetMenuPath(out string menuPaths, int[] args, int count)
         {
             menuPaths = string.Empty;
-            string[] tempStr = new string[1];
+            string[] output = new string[1];
 
-            m_pFuncGetMenuPath(tempStr, args, count);
-            menuPaths = tempStr[0];
+            m_pFuncGetMenuPath(output, args, count);
+            menuPaths = output[0];
             return true;
         }
 
@@ -109,8 +108,7 @@ namespace QBSearchUI
         /// </summary>
         internal static long ExecuteQBCommand(string commandString)
         {
-            long retVal = m_pFuncExecuteQBCommand(commandString);
-            return retVal;
+            return m_pFuncExecuteQBCommand(commandString);
         }
 
         internal static void TrackQBSearchEvent(short eventCode, string eventString)
@@ -120,8 +118,7 @@ namespace QBSearchUI
 
         internal static int IsMUMode()
         {
-            int retValue = m_pFuncIsMUMode();
-            return retValue;
+            return m_pFuncIsMUMode();
         }
 
         /// <summary>
@@ -240,7 +237,7 @@ namespace QBSearchUI
         /// return wide strings.
         /// </summary>
         [UnmanagedFunctionPointer(CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
-        private delegate bool GetCurrencyCodeDelegate([Out] string[] connectionString);
+        private delegate bool GetCurrencyCodeDelegate([Out] string[] currencyCode);
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
         private delegate bool TrackQBSearchEventDelegate([In] short eventCode, [In] string eventString);
