@@ -37,8 +37,8 @@ namespace QBSearchUI
         {
             get
             {
-                if (this.SearchData.Length > (int)QBSearchUI.LiabilityAdjustment.Fields.DOC_NUM)
-                    return this.SearchData[(int)QBSearchUI.LiabilityAdjustment.Fields.DOC_NUM].Trim();
+                if (SearchData.Length > (int)Fields.DOC_NUM)
+                    return SearchData[(int)Fields.DOC_NUM].Trim();
                 else
                     return string.Empty;
             }
@@ -52,8 +52,8 @@ namespace QBSearchUI
         {
             get
             {
-                if (this.SearchData.Length > (int)QBSearchUI.LiabilityAdjustment.Fields.MEMO)
-                    return this.SearchData[(int)QBSearchUI.LiabilityAdjustment.Fields.MEMO].Trim();
+                if (SearchData.Length > (int)Fields.MEMO)
+                    return SearchData[(int)Fields.MEMO].Trim();
                 else
                     return string.Empty;
             }
@@ -64,8 +64,8 @@ namespace QBSearchUI
             get
             {
                 // Inner spaces are removed as well, e.g. " 1 234.00 " becomes "1234.00".
-                if (this.SearchData.Length > (int)QBSearchUI.LiabilityAdjustment.Fields.AMOUNT)
-                    return this.SearchData[(int)QBSearchUI.LiabilityAdjustment.Fields.AMOUNT].Trim().Replace(" ", "");
+                if (SearchData.Length > (int)Fields.AMOUNT)
+                    return SearchData[(int)Fields.AMOUNT].Trim().Replace(" ", "");
                 else
                     return string.Empty;
             }
@@ -79,8 +79,8 @@ namespace QBSearchUI
         {
             get
             {
-                if (this.SearchData.Length > (int)QBSearchUI.LiabilityAdjustment.Fields.EMPLOYEE_NAME)
-                    return this.SearchData[(int)QBSearchUI.LiabilityAdjustment.Fields.EMPLOYEE_NAME].Trim();
+                if (SearchData.Length > (int)Fields.EMPLOYEE_NAME)
+                    return SearchData[(int)Fields.EMPLOYEE_NAME].Trim();
                 else
                     return string.Empty;
             }
@@ -90,8 +90,8 @@ namespace QBSearchUI
         {
             get
             {
-                if (this.SearchData.Length > (int)QBSearchUI.LiabilityAdjustment.Fields.CLASS_NAME)
-                    return this.SearchData[(int)QBSearchUI.LiabilityAdjustment.Fields.CLASS_NAME].Trim();
+                if (SearchData.Length > (int)Fields.CLASS_NAME)
+                    return SearchData[(int)Fields.CLASS_NAME].Trim();
                 else
                     return string.Empty;
             }
@@ -101,8 +101,8 @@ namespace QBSearchUI
         {
             get
             {
-                if (this.SearchData.Length > (int)QBSearchUI.LiabilityAdjustment.Fields.IS_SOURCE)
-                    return this.SearchData[(int)QBSearchUI.LiabilityAdjustment.Fields.IS_SOURCE].Trim();
+                if (SearchData.Length > (int)Fields.IS_SOURCE)
+                    return SearchData[(int)Fields.IS_SOURCE].Trim();
                 else
                     return string.Empty;
             }

@@ -35,8 +35,8 @@ namespace QBSearchUI
         {
             get
             {
-                if (this.SearchData.Length > (int)QBSearchUI.YTDAdjustment.Fields.DOC_NUM)
-                    return this.SearchData[(int)QBSearchUI.YTDAdjustment.Fields.DOC_NUM].Trim();
+                if (SearchData.Length > (int)Fields.DOC_NUM)
+                    return SearchData[(int)Fields.DOC_NUM].Trim();
                 else
                     return string.Empty;
             }
@@ -50,8 +50,8 @@ namespace QBSearchUI
         {
             get
             {
-                if (this.SearchData.Length > (int)QBSearchUI.YTDAdjustment.Fields.MEMO)
-                    return this.SearchData[(int)QBSearchUI.YTDAdjustment.Fields.MEMO].Trim();
+                if (SearchData.Length > (int)Fields.MEMO)
+                    return SearchData[(int)Fields.MEMO].Trim();
                 else
                     return string.Empty;
             }
@@ -62,8 +62,8 @@ namespace QBSearchUI
             get
             {
                 // Inner spaces are removed as well, e.g. " 1 234.00 " becomes "1234.00".
-                if (this.SearchData.Length > (int)QBSearchUI.YTDAdjustment.Fields.AMOUNT)
-                    return this.SearchData[(int)QBSearchUI.YTDAdjustment.Fields.AMOUNT].Trim().Replace(" ", "");
+                if (SearchData.Length > (int)Fields.AMOUNT)
+                    return SearchData[(int)Fields.AMOUNT].Trim().Replace(" ", "");
                 else
                     return string.Empty;
             }
@@ -77,8 +77,8 @@ namespace QBSearchUI
         {
             get
             {
-                if (this.SearchData.Length > (int)QBSearchUI.YTDAdjustment.Fields.EMPLOYEE_NAME)
-                    return this.SearchData[(int)QBSearchUI.YTDAdjustment.Fields.EMPLOYEE_NAME].Trim();
+                if (SearchData.Length > (int)Fields.EMPLOYEE_NAME)
+                    return SearchData[(int)Fields.EMPLOYEE_NAME].Trim();
                 else
                     return string.Empty;
             }
@@ -88,8 +88,8 @@ namespace QBSearchUI
         {
             get
             {
-                if (this.SearchData.Length > (int)QBSearchUI.YTDAdjustment.Fields.CLASS_NAME)
-                    return this.SearchData[(int)QBSearchUI.YTDAdjustment.Fields.CLASS_NAME].Trim();
+                if (SearchData.Length > (int)Fields.CLASS_NAME)
+                    return SearchData[(int)Fields.CLASS_NAME].Trim();
                 else
                     return string.Empty;
             }
@@ -99,8 +99,8 @@ namespace QBSearchUI
         {
             get
             {
-                if (this.SearchData.Length > (int)QBSearchUI.YTDAdjustment.Fields.IS_SOURCE)
-                    return this.SearchData[(int)QBSearchUI.YTDAdjustment.Fields.IS_SOURCE].Trim();
+                if (SearchData.Length > (int)Fields.IS_SOURCE)
+                    return SearchData[(int)Fields.IS_SOURCE].Trim();
                 else
                     return string.Empty;
             }
