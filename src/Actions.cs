@@ -375,8 +375,8 @@ namespace QBSearchUI
                                 {
                                     // A missing property or a null value throws here. The catch
                                     // below logs it and no command is sent.
-                                    var v = prop.GetValue(this.SearchItem, null);
-                                    command = command.Replace("^" + replaceTxt + "^", v.ToString());
+                                    var value = prop.GetValue(this.SearchItem, null);
+                                    command = command.Replace("^" + replaceTxt + "^", value.ToString());
                                 }
                             }
                         }
@@ -460,8 +460,7 @@ namespace QBSearchUI
                         // Always shows two decimals, rounding any extra digits, so "3.456" becomes
                         // "3.46" and "7" becomes "7.00". The format uses the current thread
                         // culture, not the binding culture used for parsing.
-                        string result = string.Format("{0:0.00}", dVal);
-                        return result;
+                        return string.Format("{0:0.00}", dVal);
                     }
                     else
                         return string.Empty;

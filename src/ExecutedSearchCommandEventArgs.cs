@@ -8,15 +8,15 @@ namespace QBSearchUI
     /// </summary>
     public class ExecutedSearchCommandEventArgs : EventArgs
     {
-        readonly int _kind;
+        readonly int _command;
         public ExecutedSearchCommandEventArgs(int command)
         {
-            _kind = command;
+            _command = command;
         }
 
         public int Command
         {
-            get { return _kind; }
+            get { return _command; }
         }
     }
 }

@@ -86,9 +86,8 @@ namespace QBSearchUI
         {
             // StringSplitOptions.None keeps empty sections, so section positions stay fixed. For
             // example, "a^@b^@12^x" gives sections ["a","b","12^x"], and then fields ["12","x"].
-            string[] transitString = searchData.Split(new string[] { "^@" }, StringSplitOptions.None);
-            string splittedResult = transitString[2];
-            SearchData = splittedResult.Split('^');
+            string[] sections = searchData.Split(new string[] { "^@" }, StringSplitOptions.None);
+            SearchData = sections[2].Split('^');
         }
 
 

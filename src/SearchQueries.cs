@@ -41,7 +41,7 @@ namespace QBSearchUI
             string result = null;
             if (queries.ContainsKey(queryName))
             {
-                result = queries[queryName].ToString();
+                result = queries[queryName];
             }
             return result;
         }

@@ -60,7 +60,7 @@ namespace QBSearchUI
             {
                 throw new ObjectDisposedException("SqlAnywhereResultSet");
             }
-            return (Hashtable)FetchObject();
+            return FetchObject();
         }
         /// <summary>
         /// Normal destructor to clean up object
