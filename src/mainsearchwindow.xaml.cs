@@ -97,7 +97,7 @@ public partial class MainSearchWindow :UserControl
             // Command codes from the view model: 1001 starts a rebuild of the category tree, 2001
             // asks for the first page of results, and any other value is an EntityTypes value.
             // That value adds its child node back under its parent.
-            if (command == 1001)
+            if (command == MainViewModel.CLEAR_TREE_COMMAND)
             {
                 // Focus moves to "All Results" before the child nodes are removed. A removed node
                 // that held focus or selection would otherwise leave the tree pointing at a node
@@ -110,7 +110,7 @@ public partial class MainSearchWindow :UserControl
                 OtherNode.Items.Clear();
                 
             }
-            else if (command == 2001)
+            else if (command == MainViewModel.SHOW_RESULTS_COMMAND)
             {
                 ShowMoreSearchData();
                 // The hits, else the panel that says why there are none: the date range, the
@@ -247,8 +247,7 @@ public partial class MainSearchWindow :UserControl
         {
            if (MainSearchWindow.mainViewModel == null)
            {
-               MainViewModel mainViewModel = new MainViewModel();
-               return mainViewModel;
+               return new MainViewModel();
            }
            else
            {
@@ -553,8 +552,8 @@ public partial class MainSearchWindow :UserControl
             try
             {
                 DateTime fromDate = DateTime.Parse(FromDatePicker.Text);
-                DateTime ToDate = DateTime.Parse(ToDatePicker.Text);
-                if (fromDate.CompareTo(ToDate) > 0)
+                DateTime toDate = DateTime.Parse(ToDatePicker.Text);
+                if (fromDate.CompareTo(toDate) > 0)
                 {
                     if (id == 1) FromDatePicker.Text = "";
                     else if (id == 2) ToDatePicker.Text = "";
@@ -574,7 +573,7 @@ public partial class MainSearchWindow :UserControl
         private void DatePickerPreviewKeyDown(object sender, KeyEventArgs e, int id)
         {
             DatePicker datePicker = sender as DatePicker;
-            if (datePicker is object)
+            if (datePicker != null)
             {
                 DateTime dt;
                 if (datePicker.SelectedDate != null)
@@ -826,18 +825,18 @@ public partial class MainSearchWindow :UserControl
             
             // Every node goes back to normal weight, and then only the selected node is made bold.
             TreeItemFontNormal();
-            TreeView tempTreeView = sender as TreeView;
+            TreeView treeView = sender as TreeView;
             // SelectedItem is null while no node is selected, for example after command 1001
             // removed the selected child node; there is nothing to filter on then.
-            TreeViewItem temp = tempTreeView.SelectedItem as TreeViewItem;
-            if (temp == null)
+            TreeViewItem selectedNode = treeView.SelectedItem as TreeViewItem;
+            if (selectedNode == null)
             {
                 return;
             }
 
-            if (temp.IsSelected)
+            if (selectedNode.IsSelected)
             {
-                temp.FontWeight = FontWeights.Bold;
+                selectedNode.FontWeight = FontWeights.Bold;
             }
             // Without a date or amount filter, a category filter only makes sense on a search
             // term. An empty box sends the panel back to its starting prompt.
